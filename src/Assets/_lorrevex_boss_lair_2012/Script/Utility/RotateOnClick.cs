@@ -1,0 +1,72 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class RotateOnClick : MonoBehaviour
+{
+    public GameObject target_object;
+    private float current_rotation;
+    public float rotation_amount_y;
+    public float rotation_speed_y;
+    public bool rotation_toggle_direction;
+    private bool block_new_rotation;
+    public AudioSource rotation_sfx;
+    public GameObject[] set_active;
+    public GameObject[] set_inactive;
+
+    public RotateOnClick()
+    {
+        this.rotation_amount_y = 180f;
+        this.rotation_speed_y = 10f;
+    }
+
+    public virtual void OnMouseDown()
+    {
+        if (!this.block_new_rotation)
+        {
+            this.block_new_rotation = true;
+            int num = 0;
+            while (true)
+            {
+                if (num >= UnityScript.Lang.Extensions.get_length(this.set_active))
+                {
+                    for (int i = 0; i < UnityScript.Lang.Extensions.get_length(this.set_inactive); i++)
+                    {
+                        this.set_inactive[i].SetActive(false);
+                    }
+                    break;
+                }
+                this.set_active[num].SetActive(true);
+                num++;
+            }
+        }
+        if (this.rotation_sfx)
+        {
+            this.rotation_sfx.Play();
+        }
+    }
+
+    public virtual void Update()
+    {
+        if (this.block_new_rotation)
+        {
+            float num = UnityEngine.Time.deltaTime * this.rotation_speed_y;
+            if ((this.current_rotation + num) < this.rotation_amount_y)
+            {
+                this.target_object.transform.Rotate(0, (!this.rotation_toggle_direction ? 1 : -1) * num, 0f);
+                this.current_rotation += num;
+            }
+            else
+            {
+                this.target_object.transform.Rotate(0, (!this.rotation_toggle_direction ? 1 : -1) * (this.rotation_amount_y - this.current_rotation), 0f);
+                this.current_rotation = 0f;
+                this.block_new_rotation = false;
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class UnpauseOnClick : MonoBehaviour
+{
+    public UnpauseOnClick()
+    {
+    }
+
+    public virtual void OnMouseUp()
+    {
+        PauseGame.paused = false;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

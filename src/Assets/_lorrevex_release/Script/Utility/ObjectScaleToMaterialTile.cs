@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class ObjectScaleToMaterialTile : MonoBehaviour
+{
+    public ObjectScaleToMaterialTile()
+    {
+    }
+
+    public virtual void Start()
+    {
+        base.transform.GetComponent<Renderer>().material.mainTextureScale = new Vector2(base.transform.localScale.x * 10f, base.transform.localScale.y * 10f);
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class WatchMusicVolume : MonoBehaviour
+{
+    private float original_volume;
+    private float current_volume;
+
+    public WatchMusicVolume()
+    {
+    }
+
+    public virtual void Start()
+    {
+        this.original_volume = base.GetComponent<AudioSource>().volume;
+        this.current_volume = this.original_volume;
+    }
+
+    public virtual void FixedUpdate()
+    {
+        float num = CreateOptions.music_vol * this.original_volume;
+        if (this.current_volume != num)
+        {
+            this.current_volume = CreateOptions.music_vol * this.original_volume;
+            base.GetComponent<AudioSource>().volume = this.current_volume;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

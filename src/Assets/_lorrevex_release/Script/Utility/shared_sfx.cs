@@ -1,0 +1,63 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class shared_sfx : MonoBehaviour
+{
+    [NonSerialized]
+    public static AudioSource heal_working;
+    [NonSerialized]
+    public static AudioSource power_active;
+    [NonSerialized]
+    public static AudioSource shield_active;
+    [NonSerialized]
+    public static AudioSource air_active;
+    [NonSerialized]
+    public static AudioSource repair_working;
+    [NonSerialized]
+    public static AudioSource door;
+    [NonSerialized]
+    public static AudioSource room_air_working;
+
+    public shared_sfx()
+    {
+    }
+
+    public virtual void Start()
+    {
+        heal_working = this.ThanksWes("game_generator_heal_working");
+        power_active = this.ThanksWes("game_generator_power_active");
+        shield_active = this.ThanksWes("game_generator_shield_active");
+        air_active = this.ThanksWes("game_generator_air_active");
+        repair_working = this.ThanksWes("game_generator_repair_working");
+        heal_working.loop = true;
+        repair_working.loop = true;
+        door = this.ThanksWes("game_door");
+        room_air_working = this.ThanksWes("game_room_air_working");
+    }
+
+    public virtual AudioSource ThanksWes(object target)
+    {
+        object obj2 = target;
+        if (!(obj2 is string))
+        {
+            obj2 = RuntimeServices.Coerce(obj2, typeof(string));
+        }
+        AudioClip clip = UnityEngine.Resources.Load((string) obj2) as AudioClip;
+        if (clip == null)
+        {
+            UnityEngine.Debug.Log("Fuck you unity.");
+        }
+        GameObject obj3 = new GameObject();
+        obj3.AddComponent<AudioSource>();
+        obj3.GetComponent<AudioSource>().clip = clip;
+        obj3.AddComponent<WatchSfxVolume>();
+        return obj3.GetComponent<AudioSource>();
+    }
+
+    public virtual void Main()
+    {
+    }
+}
