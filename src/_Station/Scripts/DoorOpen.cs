@@ -74,7 +74,7 @@ public class DoorOpen : MonoBehaviour
 		// handle door movement
 		var old_door_y = door_y;
 		if (open && door_y != 1) door_y = Mathf.Min(door_y + Time.fixedDeltaTime * open_speed, 1);
-		else if (door_y != 0) door_y = Mathf.Max(door_y - Time.fixedDeltaTime * close_speed, 0);
+		else if (!open && door_y != 0) door_y = Mathf.Max(door_y - Time.fixedDeltaTime * close_speed, 0);
 		
 		if (old_door_y != door_y) {
 			Vector3 door_position = transform.position;
