@@ -132,7 +132,7 @@ public static class Scenes
         Add<BasicActionOnClick>(quit).quit = true;
         GameObject options = Button("options", board, 0, -0.2f, -0.1f);
         GameObject back = Button("back", board, 0, -0.8f, 0.1f);
-        GameObject[] main_buttons = { play, website, quit, options };
+        GameObject[] main_buttons = { play, website, quit };
 
         // the option rows on the back of the board: ten cells each, for the values 0 to 9
         (string name, OptionType target)[] rows = { ("music volume", OptionType.music_vol), ("sfx volume", OptionType.sfx_vol),
@@ -154,17 +154,16 @@ public static class Scenes
             parent.SetActive(false);
             return parent;
         }).ToArray();
-        back.SetActive(false);
 
         RotateOnClick turn = Add<RotateOnClick>(options);
         turn.target_object = board;
-        turn.set_active = option_rows.Append(back).ToArray();
+        turn.set_active = option_rows;
         turn.set_inactive = main_buttons;
         RotateOnClick turn_back = Add<RotateOnClick>(back);
         turn_back.target_object = board;
         turn_back.rotation_toggle_direction = true;
         turn_back.set_active = main_buttons;
-        turn_back.set_inactive = option_rows.Append(back).ToArray();
+        turn_back.set_inactive = option_rows;
     }
 
     static void Station()
