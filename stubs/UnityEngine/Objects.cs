@@ -128,8 +128,6 @@ namespace UnityEngine
             }
         }
 
-        internal List<Transform> Children => children;
-
         SN.Quaternion localQ => Quaternion.Euler(localEulerAngles).q;
         SN.Quaternion worldQ => parent == null ? localQ : parent.worldQ * localQ;
 
