@@ -110,12 +110,7 @@ public static class Scenes
     static void MainMenu()
     {
         Camera(null, 0, 1, -5).AddComponent<ResetMouse>();
-        GameObject music = Make("menu music");
-        AudioSource track = music.AddComponent<AudioSource>();
-        track.clip = AudioClip.Create("menu music", 44100, 1, 44100, false);
-        track.loop = true;
-        track.Play();
-        music.AddComponent<WatchMusicVolume>();
+        Sound(null, "menu music", true).gameObject.AddComponent<WatchMusicVolume>();
         GameObject light = Make("menu light", null, 0, 3, -2);
         light.AddComponent<Light>();
         light.AddComponent<LightFlicker>();

@@ -93,7 +93,7 @@ public class MenuTests
         Assert.Contains("url: http://studio.example", Play.Run("load intro\nlook studio logo\nclick"));
 
         Play.Station(3);
-        Material floor = Engine.Active.First(g => g.name == "floor(Clone)").GetComponent<Renderer>().material;
+        Material floor = Play.Find<Renderer>("floor(Clone)").material;
         Assert.Equal((100f, 1f), (floor.mainTextureScale.x, floor.mainTextureScale.y));
     }
 
