@@ -190,7 +190,7 @@ public class CreateStation : MonoBehaviour
         current_level = Mathf.Min(y_size, Mathf.Max(-y_size, y));
         Room p;
         p = map_get(x, y, z);
-        if (p != null) {
+        if (p != null && !PauseGame.paused) {
             if (!PauseGame.paused && Input.GetAxis("Repair") != 0) {
                 System.Single amt;
                 amt = 0.1F * Time.deltaTime;
@@ -216,7 +216,7 @@ public class CreateStation : MonoBehaviour
                     p.air = p.air - breathe;
                 }
         }
-        if (!(player_air > 0) && !cheat_mode) {
+        if (!(player_air > 0) && !cheat_mode && !PauseGame.paused) {
             if (!sfx_player_air_on) {
                 sfx_player_air_on = true;
                 sfx_player_air.Play();

@@ -86,11 +86,13 @@ public class PlayerTests
     public void PauseStopsThePlayerUntilResumed()
     {
         Play.Station(3);
-        string paused = Play.Run("goto 10 1.1 0\nwait 0.1\npress EndGame\nhold Vertical\nhold Repair\nwait 1\nshow\nlist player\nlist pause menu\npress BackQuote\nshow");
+        string paused = Play.Run("goto 10 1.1 0\nwait 0.1\npress EndGame\nhold Vertical\nhold Repair\nwait 40\nshow\nlist player\nlist pause menu\npress BackQuote\nshow");
         Assert.Contains("cursor visible", paused);
         Assert.Contains("player (10.00, 1.10, 0.00)", paused);
         Assert.Contains("pause menu (10.00, 1.95, 0.00)", paused);
         Assert.Contains("Room HP: 46.0%", paused);
+        Assert.Contains("Player HP: 100.0%", paused); // nor does the room's air run out on a paused player
+        Assert.DoesNotContain("sound: sfx_player_air", paused);
         Assert.Contains("cursor hidden", Play.Run("press BackQuote\npress EndGame\nwait 0.1\nshow"));
         Assert.DoesNotContain("pause menu", Play.Run("list pause menu"));
 
