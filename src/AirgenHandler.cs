@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using Boo.Lang;
 using UnityEngine;
 using UnityScript.Lang;
 using System.Collections;
@@ -38,13 +36,8 @@ public class AirgenHandler : MonoBehaviour
 	public virtual GameObject FindChildWithTag(Transform transform, System.String tag)
 	{
 		GameObject result = null;
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-		while (enumerator.MoveNext())
+		foreach (Transform child in transform)
 		{
-			object temp = enumerator.Current;
-			if (!(temp is Transform))
-				temp = Boo.Lang.Runtime.RuntimeServices.Coerce(temp, typeof(Transform));
-			Transform child = (Transform) temp;
 			if (child.gameObject.tag == tag)
 			{
 				return child.gameObject;

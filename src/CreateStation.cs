@@ -531,7 +531,7 @@ public class CreateStation : MonoBehaviour
         Color before;
         before = GUI.color;
         for (System.Int32 i = 0; i < count; i++) {
-            if (!(Mathf.Min(1, Mathf.Max(0, ratio)) <= UnityScript.Lang.UnityBuiltins.parseFloat(i) / UnityScript.Lang.UnityBuiltins.parseFloat(count)))
+            if (!(Mathf.Min(1, Mathf.Max(0, ratio)) <= (float)i / count))
                 GUI.color = oncolor;
             else
                 GUI.color = offcolor;
@@ -545,12 +545,12 @@ public class CreateStation : MonoBehaviour
         Color before;
         before = GUI.color;
         for (System.Int32 i = 0; i < count; i++) {
-            if (!(Mathf.Min(1, Mathf.Max(0, ratio1)) <= UnityScript.Lang.UnityBuiltins.parseFloat(i) / UnityScript.Lang.UnityBuiltins.parseFloat(count)))
+            if (!(Mathf.Min(1, Mathf.Max(0, ratio1)) <= (float)i / count))
                 GUI.color = oncolor1;
             else
                 GUI.color = offcolor1;
             GUI.DrawTexture(new Rect(x + hudcf_htext + (hudcf_wbar / 2 + hudcf_hpad) * i - hudcf_wbar, y - hudcf_hbar / 4, hudcf_wbar * 2, hudcf_hbar), hud_blip);
-            if (!(Mathf.Min(1, Mathf.Max(0, ratio2)) <= UnityScript.Lang.UnityBuiltins.parseFloat(i) / UnityScript.Lang.UnityBuiltins.parseFloat(count)))
+            if (!(Mathf.Min(1, Mathf.Max(0, ratio2)) <= (float)i / count))
                 GUI.color = oncolor2;
             else
                 GUI.color = offcolor2;
@@ -685,10 +685,7 @@ public class CreateStation : MonoBehaviour
         index = map_index_calc(x, y, z);
         Room h;
         if (index >= 0) {
-            System.Object item = map[index];
-            if (!(item is Room))
-                item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Room));
-            h = (Room)item;
+            h = (Room)map[index];
         } else
             h = null;
         return h;

@@ -29,9 +29,9 @@ public class RotateOnClick : MonoBehaviour
             int num = 0;
             while (true)
             {
-                if (num >= UnityScript.Lang.Extensions.get_length(this.set_active))
+                if (num >= this.set_active.Length)
                 {
-                    for (int i = 0; i < UnityScript.Lang.Extensions.get_length(this.set_inactive); i++)
+                    for (int i = 0; i < this.set_inactive.Length; i++)
                     {
                         this.set_inactive[i].SetActive(false);
                     }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -38,14 +37,9 @@ public class shared_sfx : MonoBehaviour
         room_air_working = this.ThanksWes("game_room_air_working");
     }
 
-    public virtual AudioSource ThanksWes(object target)
+    public virtual AudioSource ThanksWes(string resource_name)
     {
-        object obj2 = target;
-        if (!(obj2 is string))
-        {
-            obj2 = RuntimeServices.Coerce(obj2, typeof(string));
-        }
-        AudioClip clip = UnityEngine.Resources.Load((string) obj2) as AudioClip;
+        AudioClip clip = UnityEngine.Resources.Load(resource_name) as AudioClip;
         if (clip == null)
         {
             UnityEngine.Debug.Log("Fuck you unity.");

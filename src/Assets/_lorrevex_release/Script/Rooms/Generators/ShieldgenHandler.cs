@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -43,23 +42,16 @@ public class ShieldgenHandler : MonoBehaviour
 
     public virtual GameObject FindChildWithTag(Transform transform, string tag)
     {
-        GameObject objA = null;
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-        while (enumerator.MoveNext())
+        GameObject result = null;
+        foreach (Transform child in transform)
         {
-            object current = enumerator.Current;
-            if (!(current is Transform))
+            if (child.gameObject.tag == tag)
             {
-                current = RuntimeServices.Coerce(current, typeof(Transform));
-            }
-            Transform transform2 = (Transform) current;
-            if (transform2.gameObject.tag == tag)
-            {
-                return transform2.gameObject;
+                return child.gameObject;
             }
         }
         UnityEngine.Debug.Log("Warning: Could not find child object.");
-        return objA;
+        return result;
     }
 
     public virtual float map_room_position_x()
