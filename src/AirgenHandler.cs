@@ -100,15 +100,15 @@ public class AirgenHandler : MonoBehaviour
 		
 		if ((Input.GetAxis("Repair") != 0) && PauseGame.paused == false)
 		{
-			float rechangeAmount = 0.1f * Time.deltaTime;
-			if ((1 - hp) < rechangeAmount)
+			float repair_amount = 0.1f * Time.deltaTime;
+			if ((1 - hp) < repair_amount)
 			{
-				rechangeAmount = 1 - hp;
+				repair_amount = 1 - hp;
 			}
-			if (rechangeAmount <= CreateStation.player_metal)
+			if (repair_amount <= CreateStation.player_metal)
 			{
-				hp = hp + rechangeAmount;
-				CreateStation.player_metal = CreateStation.player_metal - rechangeAmount;
+				hp = hp + repair_amount;
+				CreateStation.player_metal = CreateStation.player_metal - repair_amount;
 			}
 			else
 			{

@@ -30,8 +30,8 @@ public class HealgenHandler : MonoBehaviour
 		hp = UnityEngine.Random.Range(.65f, .95f);
 		room = CreateStation.map_get((int) map_room_position_x(), (int) map_room_position_y(), (int) map_room_position_z());
 		current_camera = Camera.main;
-		GameObject c = FindChildWithTag(transform, "ChildCollider");
-		child_collider_component = c.GetComponent<PlayerInside>();
+		GameObject child_collider = FindChildWithTag(transform, "ChildCollider");
+		child_collider_component = child_collider.GetComponent<PlayerInside>();
 	}
 	
 	public virtual GameObject FindChildWithTag (Transform transform, string tag){
@@ -109,11 +109,11 @@ public class HealgenHandler : MonoBehaviour
 				}
 				
 				if (!PauseGame.paused && Input.GetAxis("Repair") != 0) {
-					var pr = (0.1f * Time.deltaTime);
-					pr = (1 - hp < pr) ? 1 - hp : pr;
-					pr = (pr < CreateStation.player_metal) ? pr : CreateStation.player_metal;
-					hp += pr;
-					CreateStation.player_metal -= pr;
+					var repair_amount = (0.1f * Time.deltaTime);
+					repair_amount = (1 - hp < repair_amount) ? 1 - hp : repair_amount;
+					repair_amount = (repair_amount < CreateStation.player_metal) ? repair_amount : CreateStation.player_metal;
+					hp += repair_amount;
+					CreateStation.player_metal -= repair_amount;
 				}
 				
 				if (!PauseGame.paused && Input.GetAxis("Use") != 0 && hp == 1

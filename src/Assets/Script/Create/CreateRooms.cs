@@ -22,31 +22,17 @@ public class CreateRooms : MonoBehaviour
             {
                 for (int k = -this.y_size; k <= this.y_size; k++)
                 {
-                    Transform transform = UnityEngine.Object.Instantiate<Transform>(this.t_floor);
-                    float z = transform.transform.position.z + (i * 10);
-                    Vector3 vector = transform.transform.position;
-                    vector.z = z;
-                    transform.transform.position = vector;
-                    float x = transform.transform.position.x + (j * 10);
-                    vector = transform.transform.position;
-                    vector.x = x;
-                    transform.transform.position = vector;
-                    float y = transform.transform.position.y + (k * 5);
-                    vector = transform.transform.position;
-                    vector.y = y;
-                    transform.transform.position = vector;
-                    float num4 = 9.9f;
-                    vector = transform.transform.localScale;
-                    vector.x = num4;
-                    transform.transform.localScale = vector;
-                    num4 = 0.5f;
-                    vector = transform.transform.localScale;
-                    vector.y = num4;
-                    transform.transform.localScale = vector;
-                    num4 = 9.9f;
-                    vector = transform.transform.localScale;
-                    vector.z = num4;
-                    transform.transform.localScale = vector;
+                    Transform floor = UnityEngine.Object.Instantiate<Transform>(this.t_floor);
+                    Vector3 vector = floor.position;
+                    vector.z += i * 10;
+                    vector.x += j * 10;
+                    vector.y += k * 5;
+                    floor.position = vector;
+                    vector = floor.localScale;
+                    vector.x = 9.9f;
+                    vector.y = 0.5f;
+                    vector.z = 9.9f;
+                    floor.localScale = vector;
                 }
             }
         }

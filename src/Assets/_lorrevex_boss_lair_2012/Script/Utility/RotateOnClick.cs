@@ -26,10 +26,10 @@ public class RotateOnClick : MonoBehaviour
         if (!this.block_new_rotation)
         {
             this.block_new_rotation = true;
-            int num = 0;
+            int index = 0;
             while (true)
             {
-                if (num >= this.set_active.Length)
+                if (index >= this.set_active.Length)
                 {
                     for (int i = 0; i < this.set_inactive.Length; i++)
                     {
@@ -37,8 +37,8 @@ public class RotateOnClick : MonoBehaviour
                     }
                     break;
                 }
-                this.set_active[num].SetActive(true);
-                num++;
+                this.set_active[index].SetActive(true);
+                index++;
             }
         }
         if (this.rotation_sfx)
@@ -51,11 +51,11 @@ public class RotateOnClick : MonoBehaviour
     {
         if (this.block_new_rotation)
         {
-            float num = UnityEngine.Time.deltaTime * this.rotation_speed_y;
-            if ((this.current_rotation + num) < this.rotation_amount_y)
+            float step = UnityEngine.Time.deltaTime * this.rotation_speed_y;
+            if ((this.current_rotation + step) < this.rotation_amount_y)
             {
-                this.target_object.transform.Rotate(0, (!this.rotation_toggle_direction ? 1 : -1) * num, 0f);
-                this.current_rotation += num;
+                this.target_object.transform.Rotate(0, (!this.rotation_toggle_direction ? 1 : -1) * step, 0f);
+                this.current_rotation += step;
             }
             else
             {

@@ -35,25 +35,25 @@ public class Fade : MonoBehaviour
         {
             this.skip = true;
         }
-        float num = UnityEngine.Time.deltaTime;
+        float step = UnityEngine.Time.deltaTime;
         if (this.skip)
         {
-            num *= this.skip_speed;
+            step *= this.skip_speed;
         }
         if (this.fade_in_time_dt < this.fade_in_time)
         {
-            this.fade_in_time_dt += num;
-            value = UnityEngine.Mathf.Sin((this.fade_in_time_dt / this.fade_in_time) * 3.1415927f / 2f);
+            this.fade_in_time_dt += step;
+            value = UnityEngine.Mathf.Sin((this.fade_in_time_dt / this.fade_in_time) * UnityEngine.Mathf.PI / 2f);
         }
         else if (this.idle_time_dt < this.idle_time)
         {
-            this.idle_time_dt += num;
+            this.idle_time_dt += step;
             value = 1f;
         }
         else if (this.fade_out_time_dt < this.fade_out_time)
         {
-            this.fade_out_time_dt += num;
-            value = UnityEngine.Mathf.Sin((1f - (this.fade_out_time_dt / this.fade_out_time)) * 3.1415927f / 2f);
+            this.fade_out_time_dt += step;
+            value = UnityEngine.Mathf.Sin((1f - (this.fade_out_time_dt / this.fade_out_time)) * UnityEngine.Mathf.PI / 2f);
         }
         else
         {

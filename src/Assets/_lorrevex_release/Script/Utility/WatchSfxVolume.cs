@@ -20,10 +20,10 @@ public class WatchSfxVolume : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        float num = CreateOptions.sfx_vol * this.original_volume;
-        if (this.current_volume != num)
+        float new_volume = CreateOptions.sfx_vol * this.original_volume;
+        if (this.current_volume != new_volume)
         {
-            this.current_volume = CreateOptions.sfx_vol * this.original_volume;
+            this.current_volume = new_volume;
             base.GetComponent<AudioSource>().volume = this.current_volume;
         }
     }

@@ -44,11 +44,11 @@ public class shared_sfx : MonoBehaviour
         {
             UnityEngine.Debug.Log("Fuck you unity.");
         }
-        GameObject obj3 = new GameObject();
-        obj3.AddComponent<AudioSource>();
-        obj3.GetComponent<AudioSource>().clip = clip;
-        obj3.AddComponent<WatchSfxVolume>();
-        return obj3.GetComponent<AudioSource>();
+        GameObject sound_object = new GameObject();
+        sound_object.AddComponent<AudioSource>();
+        sound_object.GetComponent<AudioSource>().clip = clip;
+        sound_object.AddComponent<WatchSfxVolume>();
+        return sound_object.GetComponent<AudioSource>();
     }
 
     public virtual void Main()

@@ -36,8 +36,8 @@ public class ShieldgenHandler : MonoBehaviour
         this.z = (int) this.map_room_position_z();
         this.room = CreateStation.map_get(this.x, this.y, this.z);
         this.current_camera = UnityEngine.Camera.main;
-        GameObject gameObject = this.FindChildWithTag(base.transform, "ChildCollider");
-        this.child_collider_component = gameObject.GetComponent<PlayerInside>();
+        GameObject child_collider = this.FindChildWithTag(base.transform, "ChildCollider");
+        this.child_collider_component = child_collider.GetComponent<PlayerInside>();
     }
 
     public virtual GameObject FindChildWithTag(Transform transform, string tag)
@@ -85,20 +85,20 @@ public class ShieldgenHandler : MonoBehaviour
         {
             if (this.room.hp < 1f)
             {
-                UnityEngine.GUI.Label(new Rect((float) ((UnityEngine.Screen.width / 2) - 24), (float) ((UnityEngine.Screen.height / 2) + 0x18), 48f, 48f), ("ROOM STRUCTURE DAMAGED " + (this.room.hp * 100f).ToString("F0")) + "%", this.hudcf_text);
+                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), ("ROOM STRUCTURE DAMAGED " + (this.room.hp * 100f).ToString("F0")) + "%", this.hudcf_text);
             }
             else if (this.hp < 1f)
             {
-                UnityEngine.GUI.Label(new Rect((float) ((UnityEngine.Screen.width / 2) - 24), (float) ((UnityEngine.Screen.height / 2) + 0x18), 48f, 48f), ((this.generator_type + " GENERATOR DAMAGED ") + (this.hp * 100f).ToString("F0")) + "%", this.hudcf_text);
+                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), ((this.generator_type + " GENERATOR DAMAGED ") + (this.hp * 100f).ToString("F0")) + "%", this.hudcf_text);
             }
             else if (this.generator_active)
             {
-                UnityEngine.GUI.Label(new Rect((float) ((UnityEngine.Screen.width / 2) - 24), (float) ((UnityEngine.Screen.height / 2) + 0x18), 48f, 48f), (((this.generator_type + " GENERATOR (" + this.generator_required_power) + " MW):\n" + "STATION POWER USAGE (MW): ") + CreateStation.player_power) + "/" + CreateStation.player_power_max, this.hudcf_text);
+                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), (((this.generator_type + " GENERATOR (" + this.generator_required_power) + " MW):\n" + "STATION POWER USAGE (MW): ") + CreateStation.player_power) + "/" + CreateStation.player_power_max, this.hudcf_text);
             }
             else
             {
-                UnityEngine.GUI.DrawTexture(new Rect((float) ((UnityEngine.Screen.width / 2) - 24), (float) ((UnityEngine.Screen.height / 2) - 24), 48f, 48f), this.use_key);
-                UnityEngine.GUI.Label(new Rect((float) ((UnityEngine.Screen.width / 2) - 24), (float) ((UnityEngine.Screen.height / 2) + 0x18), 48f, 48f), ((("ENABLE " + this.generator_type + " GENERATOR (" + this.generator_required_power) + " MW)\n" + "STATION POWER USAGE (MW): ") + CreateStation.player_power) + "/" + CreateStation.player_power_max, this.hudcf_text);
+                UnityEngine.GUI.DrawTexture(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) - 24), 48f, 48f), this.use_key);
+                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), ((("ENABLE " + this.generator_type + " GENERATOR (" + this.generator_required_power) + " MW)\n" + "STATION POWER USAGE (MW): ") + CreateStation.player_power) + "/" + CreateStation.player_power_max, this.hudcf_text);
             }
         }
     }
@@ -109,15 +109,15 @@ public class ShieldgenHandler : MonoBehaviour
         {
             if (!PauseGame.paused && (UnityEngine.Input.GetAxis("Repair") != 0f))
             {
-                float delta = 0.1f * UnityEngine.Time.deltaTime;
-                if ((1f - this.hp) < delta)
+                float repair_amount = 0.1f * UnityEngine.Time.deltaTime;
+                if ((1f - this.hp) < repair_amount)
                 {
-                    delta = 1f - this.hp;
+                    repair_amount = 1f - this.hp;
                 }
-                if (delta < CreateStation.player_metal)
+                if (repair_amount < CreateStation.player_metal)
                 {
-                    this.hp += delta;
-                    CreateStation.player_metal -= delta;
+                    this.hp += repair_amount;
+                    CreateStation.player_metal -= repair_amount;
                 }
                 else
                 {
@@ -127,16 +127,7 @@ public class ShieldgenHandler : MonoBehaviour
             }
             if (!PauseGame.paused && (UnityEngine.Input.GetAxis("Use") != 0f))
             {
-                bool flag;
-                if (this.hp != 1f)
-                {
-                    flag = true;
-                }
-                else
-                {
-                    flag = this.generator_active;
-                }
-                if (!flag && ((CreateStation.player_power + this.generator_required_power) <= CreateStation.player_power_max))
+                if (this.hp == 1f && !this.generator_active && ((CreateStation.player_power + this.generator_required_power) <= CreateStation.player_power_max))
                 {
                     shared_sfx.shield_active.Play();
                     CreateStation.sfx_use_play = true;
@@ -147,11 +138,11 @@ public class ShieldgenHandler : MonoBehaviour
                     {
                         for (int j = -CreateStation.z_size; j <= CreateStation.z_size; j++)
                         {
-                            float num3 = Vector2.Distance(new Vector2((float) i, (float) j), new Vector2((float) this.x, (float) this.z));
-                            if (num3 < this.room.shield_generator_range)
+                            float distance = Vector2.Distance(new Vector2(i, j), new Vector2(this.x, this.z));
+                            if (distance < this.room.shield_generator_range)
                             {
-                                Room room = CreateStation.map_get(i, this.y, j);
-                                room.hp = 1f;
+                                Room _room = CreateStation.map_get(i, this.y, j);
+                                _room.hp = 1f;
                             }
                         }
                     }
