@@ -151,7 +151,6 @@ public class CreateStation : MonoBehaviour
         if (cheat_mode)
             player_metal = Mathf.Min(1F, player_metal + 0.1F * Time.deltaTime);
         System.Single lose_air;
-        lose_air = default(System.Single);
         if (!PauseGame.paused && Input.GetAxis("Run") != 0) {
             if (!cheat_mode)
                 player_stamina = Mathf.Max(0, player_stamina - 0.5F * Time.deltaTime);
@@ -278,13 +277,7 @@ public class CreateStation : MonoBehaviour
                 for (System.Int32 level = -y_size; level <= y_size; level++) {
                     room = map_get(0, level, 0);
                     if (room != null && room.has_data) {
-                        Room obj = room;
-                        System.Boolean near = Mathf.Abs(x) < 2;
-                        if (near)
-                            near = Mathf.Abs(z) < 2;
-                        if (near)
-                            near = Mathf.Abs(y - level) < 2;
-                        obj.enable(near);
+                        room.enable(Mathf.Abs(x) < 2 && Mathf.Abs(z) < 2 && Mathf.Abs(y - level) < 2);
                         room.has_been_visited = true;
                     }
                 }
@@ -295,7 +288,6 @@ public class CreateStation : MonoBehaviour
 
     public virtual void generate_branches(System.Int32 ix, System.Int32 ry, System.Int32 iz, System.Single sizep, System.Int32 max_depth) {
         Room obj;
-        obj = null;
         obj = map_get(0, ry, 0);
         obj.enable(true);
         for (System.Int32 dir = 0; dir <= 3; dir++) {
@@ -329,7 +321,6 @@ public class CreateStation : MonoBehaviour
         Room obj;
         obj = map_get(x + dirs[dir][0], y, z + dirs[dir][1]);
         GameObject[] tbl;
-        tbl = t_walls;
         if (obj != null && obj.active)
             if (is_door)
                 tbl = t_walls_doors;
@@ -377,7 +368,6 @@ public class CreateStation : MonoBehaviour
         this.last_y = (System.Int32)map_player_position_y();
         this.last_z = (System.Int32)map_player_position_z();
         Room obj;
-        obj = null;
         for (System.Int32 x = -x_size; x <= x_size; x++)
             for (System.Int32 y = -y_size; y <= y_size; y++)
                 for (System.Int32 z = -z_size; z <= z_size; z++) {
@@ -405,7 +395,7 @@ public class CreateStation : MonoBehaviour
                     obj.enable(false);
                     map_set(x, y, z, obj);
                 }
-        Debug.Log(((((((("Fractal info -- Density: " + map_fractal_density) + " Extra Range: ") + map_fractal_extra_range) + " Max Depth: ") + map_fractal_max_depth))));
+        Debug.Log("Fractal info -- Density: " + map_fractal_density + " Extra Range: " + map_fractal_extra_range + " Max Depth: " + map_fractal_max_depth);
         for (System.Int32 ry = -y_size; ry <= y_size; ry++)
             generate_branches(0, ry, 0, 0.5F, map_fractal_max_depth);
         System.Boolean one_enabled;
@@ -420,16 +410,16 @@ public class CreateStation : MonoBehaviour
                         else
                             obj.ceiling = GameObject.Instantiate(t_elevator_ceiling.gameObject);
                         obj.ceiling.transform.position = new Vector3(x * x_scale, (y + 1) * y_scale - 0.05F, z * z_scale);
-                        obj.ceiling.transform.localScale = new Vector3(10, 0.1F, 10);
+                        obj.ceiling.transform.localScale = new Vector3(x_scale, 0.1F, z_scale);
                         if (x != 0 || z != 0)
                             obj.floor = GameObject.Instantiate(t_floor.gameObject);
                         else
                             obj.floor = GameObject.Instantiate(t_elevator_floor.gameObject);
                         obj.floor.transform.position = new Vector3(x * x_scale, y * y_scale + 0.05F, z * z_scale);
-                        obj.floor.transform.localScale = new Vector3(10, 0.1F, 10);
+                        obj.floor.transform.localScale = new Vector3(x_scale, 0.1F, z_scale);
                         obj.fake = GameObject.Instantiate(t_fake.gameObject);
                         obj.fake.transform.position = new Vector3(x * x_scale, y * y_scale + 1.325F, z * z_scale);
-                        obj.fake.transform.localScale = new Vector3(10, 2.65F, 10);
+                        obj.fake.transform.localScale = new Vector3(x_scale, y_scale, z_scale);
                         if (one_enabled) {
                             for (System.Int32 i = 0; i <= 3; i++) {
                                 obj.north_walls[i] = get_wall_type(x, y, z, obj.door_location[0] == i, 0);
@@ -586,7 +576,7 @@ public class CreateStation : MonoBehaviour
         System.Single tz;
         tz = map_player_position_z();
         if (room != null && room.active)
-            GUI.Label(new Rect(32, 32, Screen.width - 64, Screen.height - 64), ((((((((((((((((((((((((((((((((((((((((((((((((((("Draw Range:" + draw_range) + "\n") + "Fake Draw Range:") + draw_range_fake) + "\n") + "Player HP: ") + (player_health * 100).ToString("F1")) + "%\n") + "Player Stamina: ") + (player_stamina * 100).ToString("F1")) + "%\n") + "Player Air: ") + (player_air * 100).ToString("F1")) + "%\n") + "Room Air: ") + (room.air * 100).ToString("F1")) + "%\n") + "Room HP: ") + (room.hp * 100).ToString("F1")) + "%\n") + "Player Metal: ") + (player_metal * 100).ToString("F1")) + "\n") + "Station Power: ") + player_power) + "/") + player_power_max) + "\n") + "Location: (") + tx) + ",") + ty) + ",") + tz) + ") Size: ") + x_size) + ",") + y_size) + ",") + z_size) + "\n") + "Options: music_vol=") + CreateOptions.music_vol) + " sfx_vol=") + CreateOptions.sfx_vol) + " draw_range=") + CreateOptions.draw_range) + " difficulty=") + CreateOptions.difficulty) + "\n") + "Cheats Enabled: ") + cheat_mode, debug_style);
+            GUI.Label(new Rect(32, 32, Screen.width - 64, Screen.height - 64), "Draw Range:" + draw_range + "\n" + "Fake Draw Range:" + draw_range_fake + "\n" + "Player HP: " + (player_health * 100).ToString("F1") + "%\n" + "Player Stamina: " + (player_stamina * 100).ToString("F1") + "%\n" + "Player Air: " + (player_air * 100).ToString("F1") + "%\n" + "Room Air: " + (room.air * 100).ToString("F1") + "%\n" + "Room HP: " + (room.hp * 100).ToString("F1") + "%\n" + "Player Metal: " + (player_metal * 100).ToString("F1") + "\n" + "Station Power: " + player_power + "/" + player_power_max + "\n" + "Location: (" + tx + "," + ty + "," + tz + ") Size: " + x_size + "," + y_size + "," + z_size + "\n" + "Options: music_vol=" + CreateOptions.music_vol + " sfx_vol=" + CreateOptions.sfx_vol + " draw_range=" + CreateOptions.draw_range + " difficulty=" + CreateOptions.difficulty + "\n" + "Cheats Enabled: " + cheat_mode, debug_style);
         else
             GUI.Label(new Rect(32, 32, Screen.width - 64, Screen.height - 64), "You are either not on the map, or the current room is not active.");
     }
@@ -651,7 +641,7 @@ public class CreateStation : MonoBehaviour
                     }
                 }
             }
-        GUI.Label(new Rect(32, 32, Screen.width - 64, Screen.height - 64), ((((("L" + current_level) + " - Known Damage: ") + (1F * done / (1F * total) * 100).ToString("F0")) + "%")), minimap_style);
+        GUI.Label(new Rect(32, 32, Screen.width - 64, Screen.height - 64), "L" + current_level + " - Known Damage: " + (1F * done / (1F * total) * 100).ToString("F0") + "%", minimap_style);
     }
 
     public virtual System.Single map_player_position_x() => Mathf.Floor((t_player.transform.position.x / x_scale) + 0.5F);
@@ -671,9 +661,7 @@ public class CreateStation : MonoBehaviour
         if (tx < 0 || tx >= x_max || ty < 0 || ty >= y_max || tz < 0 || tz >= z_max)
             h = -1;
         else {
-            System.Int32 i;
-            i = tx + ty * x_max + tz * x_max * y_max;
-            h = i;
+            h = tx + ty * x_max + tz * x_max * y_max;
         }
         return h;
     }
@@ -697,6 +685,6 @@ public class CreateStation : MonoBehaviour
         if (index != -1)
             map[index] = value;
         else
-            Debug.Log(((((("Map is not larget enough for request: " + x) + ",") + y) + ",") + z));
+            Debug.Log("Map is not larget enough for request: " + x + "," + y + "," + z);
     }
 }
