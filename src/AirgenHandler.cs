@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using System.Collections;
 
 [Serializable]
 public class AirgenHandler : MonoBehaviour

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class ShieldgenHandler : MonoBehaviour
