@@ -80,11 +80,11 @@ public class AirgenHandler : MonoBehaviour
 			else if (generator_active == false)
 			{
 				GUI.DrawTexture(new Rect(Screen.width / 2 - 24, Screen.height / 2 - 24, 48, 48), use_key);
-				GUI.Label(new Rect(Screen.width / 2 - 24, Screen.height / 2 + 24, 48, 48), "ENABLE " + (generator_type + " GENERATOR (" + generator_required_power) + " MW)\n" + "STATION POWER USAGE (MW): " + CreateStation.player_power + "/" + (CreateStation.player_power_max) + "", hudcf_text);
+				GUI.Label(new Rect(Screen.width / 2 - 24, Screen.height / 2 + 24, 48, 48), "ENABLE " + generator_type + " GENERATOR (" + generator_required_power + " MW)\n" + "STATION POWER USAGE (MW): " + CreateStation.player_power + "/" + CreateStation.player_power_max, hudcf_text);
 			}
 			else
 			{
-				GUI.Label(new Rect(Screen.width / 2 - 24, Screen.height / 2 + 24, 48, 48), generator_type + " GENERATOR (" + generator_required_power + " MW):\n" + "STATION POWER USAGE (MW): " + CreateStation.player_power + "/" + (CreateStation.player_power_max) + "", hudcf_text);
+				GUI.Label(new Rect(Screen.width / 2 - 24, Screen.height / 2 + 24, 48, 48), generator_type + " GENERATOR (" + generator_required_power + " MW):\n" + "STATION POWER USAGE (MW): " + CreateStation.player_power + "/" + CreateStation.player_power_max, hudcf_text);
 			}
 		}
 	}

@@ -83,20 +83,20 @@ public class ShieldgenHandler : MonoBehaviour
         {
             if (this.room.hp < 1f)
             {
-                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), ("ROOM STRUCTURE DAMAGED " + (this.room.hp * 100f).ToString("F0")) + "%", this.hudcf_text);
+                UnityEngine.GUI.Label(new Rect(UnityEngine.Screen.width / 2 - 24, UnityEngine.Screen.height / 2 + 24, 48f, 48f), "ROOM STRUCTURE DAMAGED " + (this.room.hp * 100f).ToString("F0") + "%", this.hudcf_text);
             }
             else if (this.hp < 1f)
             {
-                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), ((this.generator_type + " GENERATOR DAMAGED ") + (this.hp * 100f).ToString("F0")) + "%", this.hudcf_text);
+                UnityEngine.GUI.Label(new Rect(UnityEngine.Screen.width / 2 - 24, UnityEngine.Screen.height / 2 + 24, 48f, 48f), this.generator_type + " GENERATOR DAMAGED " + (this.hp * 100f).ToString("F0") + "%", this.hudcf_text);
             }
             else if (this.generator_active)
             {
-                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), (((this.generator_type + " GENERATOR (" + this.generator_required_power) + " MW):\n" + "STATION POWER USAGE (MW): ") + CreateStation.player_power) + "/" + CreateStation.player_power_max, this.hudcf_text);
+                UnityEngine.GUI.Label(new Rect(UnityEngine.Screen.width / 2 - 24, UnityEngine.Screen.height / 2 + 24, 48f, 48f), this.generator_type + " GENERATOR (" + this.generator_required_power + " MW):\n" + "STATION POWER USAGE (MW): " + CreateStation.player_power + "/" + CreateStation.player_power_max, this.hudcf_text);
             }
             else
             {
-                UnityEngine.GUI.DrawTexture(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) - 24), 48f, 48f), this.use_key);
-                UnityEngine.GUI.Label(new Rect(((UnityEngine.Screen.width / 2) - 24), ((UnityEngine.Screen.height / 2) + 24), 48f, 48f), ((("ENABLE " + this.generator_type + " GENERATOR (" + this.generator_required_power) + " MW)\n" + "STATION POWER USAGE (MW): ") + CreateStation.player_power) + "/" + CreateStation.player_power_max, this.hudcf_text);
+                UnityEngine.GUI.DrawTexture(new Rect(UnityEngine.Screen.width / 2 - 24, UnityEngine.Screen.height / 2 - 24, 48f, 48f), this.use_key);
+                UnityEngine.GUI.Label(new Rect(UnityEngine.Screen.width / 2 - 24, UnityEngine.Screen.height / 2 + 24, 48f, 48f), "ENABLE " + this.generator_type + " GENERATOR (" + this.generator_required_power + " MW)\n" + "STATION POWER USAGE (MW): " + CreateStation.player_power + "/" + CreateStation.player_power_max, this.hudcf_text);
             }
         }
     }
