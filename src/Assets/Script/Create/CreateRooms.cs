@@ -27,11 +27,7 @@ public class CreateRooms : MonoBehaviour
                     vector.x += j * 10;
                     vector.y += k * 5;
                     floor.position = vector;
-                    vector = floor.localScale;
-                    vector.x = 9.9f;
-                    vector.y = 0.5f;
-                    vector.z = 9.9f;
-                    floor.localScale = vector;
+                    floor.localScale = new Vector3(9.9f, 0.5f, 9.9f);
                 }
             }
         }
