@@ -56,7 +56,7 @@ public class RoomLight : MonoBehaviour
         else if (room.air < 0.1f) new_mode = RoomLightMode.empty;
         else if (room.air < 0.95f) new_mode = RoomLightMode.low;
         else new_mode = RoomLightMode.good;
-        if (new_mode != current_mode)
+        if (new_mode != current_mode || new_mode == RoomLightMode.damaged)
         {
             current_mode = new_mode;
             Color color_to_use = new Color();

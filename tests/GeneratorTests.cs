@@ -109,7 +109,10 @@ public class GeneratorTests
         Assert.Contains(ceiling + Play.Format(" | material ceiling ({0:F2}, 0.00, 0.00, 1.00) | light ({0:F2}, 0.00, 0.00, 1.00) 1.00", room.hp), damaged);
         Assert.Contains(" | light off", damaged);
 
-        string empty = Play.Run("hold Repair\nwait 8\nlist ceiling");
+        // the red follows the room's hp as it is mended
+        string mending = Play.Run("hold Repair\nwait 1\nlist ceiling");
+        Assert.Contains(ceiling + Play.Format(" | material ceiling ({0:F2}, 0.00, 0.00, 1.00)", room.hp), mending);
+        string empty = Play.Run("hold Repair\nwait 7\nlist ceiling");
         Assert.Equal(1, room.hp);
         Assert.Contains(ceiling + " | material ceiling (0.00, 1.00, 1.00, 1.00) | light (0.00, 1.00, 1.00, 1.00)", empty);
 
