@@ -84,6 +84,7 @@ public class RepairgenHandler : MonoBehaviour
         {
             if (PlayerInside.player_nearby && CreateStation.player_metal < 1.0f)
             {
+                CreateStation.player_metal = Mathf.Min(1, CreateStation.player_metal + 0.33f * Time.deltaTime);
                 if (!shared_sfx.repair_working.isPlaying) shared_sfx.repair_working.Play();
             }
             else shared_sfx.repair_working.Stop();
@@ -112,7 +113,6 @@ public class RepairgenHandler : MonoBehaviour
                 generator_active = true;
                 CreateStation.player_power += generator_required_power;
             }
-            if (generator_active) CreateStation.player_metal = Mathf.Min(1, CreateStation.player_metal + 0.33f * Time.deltaTime);
         }
     }
 }

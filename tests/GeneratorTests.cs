@@ -67,6 +67,10 @@ public class GeneratorTests
         string healing = Play.Run("wait 1");
         Assert.Equal(0.6f, CreateStation.player_health, 0.01f);
         Assert.Contains("sound: game_generator_heal_working", healing);
+        // it heals the player in its room, whether or not he looks at it
+        CreateStation.player_health = 0.5f;
+        Play.Run("look\nwait 1");
+        Assert.Equal(0.6f, CreateStation.player_health, 0.01f);
     }
 
     [Fact]
@@ -79,6 +83,9 @@ public class GeneratorTests
         string refilling = Play.Run("wait 1");
         Assert.Equal(0.53f, CreateStation.player_metal, 0.01f);
         Assert.Contains("sound: game_generator_repair_working", refilling);
+        CreateStation.player_metal = 0.2f;
+        Play.Run("look\nwait 1");
+        Assert.Equal(0.53f, CreateStation.player_metal, 0.01f);
     }
 
     [Fact]

@@ -90,6 +90,8 @@ public class HealgenHandler : MonoBehaviour
 		if (generator_active) {
 			
 			if (PlayerInside.player_nearby && CreateStation.player_health < 1) {
+				CreateStation.player_health = Mathf.Min(1,
+					CreateStation.player_health + 0.1f * Time.deltaTime);
 				if(!shared_sfx.heal_working.isPlaying)
 				shared_sfx.heal_working.Play();
 			} else
@@ -123,10 +125,6 @@ public class HealgenHandler : MonoBehaviour
 					generator_active = true;
 					CreateStation.player_power += generator_required_power;
 				}
-				
-				if (generator_active)
-					CreateStation.player_health = Mathf.Min(1,
-						CreateStation.player_health + 0.1f * Time.deltaTime);
 			}
 		}
 	}
